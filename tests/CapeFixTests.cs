@@ -23,7 +23,7 @@ public class CapeFixTests
         agent.AddMultiMesh(cape);
         agent.AddMultiMesh(new MetaMesh("pauldron_a", other));
 
-        Assert.Equal(0xFF402010u, team.Color);
+        Assert.Equal(0xFF491E0Du, team.Color);
         Assert.Equal(0xFFFF0000u, team.Color2);
         Assert.Equal(0xFF804020u, tagged.Color);
         Assert.Equal(0.035f, team.Translation.y);
