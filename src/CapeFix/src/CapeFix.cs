@@ -31,7 +31,7 @@ namespace CapeFix
         }
 
         [HarmonyPatch(typeof(MBAgentVisuals), "AddMultiMesh")]
-        private class Mesh_set_Color_Patch
+        private class MBAgentVisuals_AddMultiMesh_Patch
         {
             static void Prefix(MBAgentVisuals __instance, MetaMesh metaMesh)
             {
