@@ -26,8 +26,7 @@ namespace CapeFix
         static uint getModifiedColor(uint color)
         {
             float retainment = 2.5f;
-            color = (uint)(color / (retainment - ((color / 255f) * (retainment - 1.0f))));
-            return color;
+            return (uint)(color / (retainment - ((color / 255f) * (retainment - 1.0f))));
         }
 
         [HarmonyPatch(typeof(MBAgentVisuals), "AddMultiMesh")]
